@@ -54,16 +54,17 @@ public static class RateLimitConfigurationExtensions
         string environment = null, string path = "ratelimit.json",
         bool optional = true, bool reloadOnChange = true)
     {
+        builder.AddJsonFile(path, optional, reloadOnChange);
         // Empty or whitespace names add no environment file, so "ratelimit..json" is never
         // requested.
         if (!string.IsNullOrWhiteSpace(environment))
         {
-            // The environment file is added first and the base file after it, so keys in the base
-            // file win over matching keys in the environment file. The environment file name
+            // The environment file is added after the base file, so keys in the environment file
+            // win over matching keys in the base file. The environment file name
             // ignores path and always sits beside the content root, e.g. "Production" gives
             // "ratelimit.Production.json".
             builder.AddJsonFile($"ratelimit.{environment}.json", optional, reloadOnChange);
         }
-        return builder.AddJsonFile(path, optional, reloadOnChange);
+        return builder;
     }
 }
