@@ -24,10 +24,11 @@ public static class ServiceCollectionExtensions
             (IConfiguration)services.First(x => x.ServiceType == typeof(IConfiguration)).ImplementationInstance;
 
         var limiterBuilder = new GalralinLimiterBuilder(services, configurationRoot);
-        // The counter store is a singleton, so counts are shared across all requests for the life
-        // of the process or backing store.
-        services.AddSingleton(typeof(IRateLimitCounterStore), typeof(TRateLimitCounterStore));
         services.AddDistributedRateLimiting<AsyncKeyLockProcessingStrategy>();
+        // The counter store is a singleton, so counts are shared across all requests for the life
+        // of the process or backing store. It is added after the distributed defaults, so it is the
+        // store resolved.
+        services.AddSingleton(typeof(IRateLimitCounterStore), typeof(TRateLimitCounterStore));
         // The callback runs after the defaults are registered, so its registrations are added
         // after them and take precedence for single-service resolution.
         builder(limiterBuilder);
