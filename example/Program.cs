@@ -1,0 +1,24 @@
+using AspNetCoreRateLimit;
+using EvreVex.Galralin.AspNetCoreRateLimit;
+using EvreVex.Galralin.AspNetCoreRateLimit.DependencyInjection;
+using Ixtetor.Galralin.Modularity;
+using Microsoft.Extensions.DependencyInjection.Extensions;
+
+var builder = WebApplication.CreateBuilder(args);
+builder.Host.AddRateLimitFile();
+
+// The host's part: the configuration as an instance, then the module.
+builder.Services.Replace(ServiceDescriptor.Singleton(typeof(IConfiguration), builder.Configuration));
+new GalralinLimiterCoreModule().ConfigureServices(new ServiceConfigurationContext(builder.Services));
+
+builder.Services.AddDistributedMemoryCache();
+builder.Services.AddLimiterService<DistributedCacheRateLimitCounterStore>(limiter =>
+{
+    limiter.Services.Configure<IpRateLimitOptions>(limiter.Configuration.GetSection("IpRateLimiting"));
+    limiter.Services.Configure<IpRateLimitPolicies>(limiter.Configuration.GetSection("IpRateLimitPolicies"));
+});
+
+var app = builder.Build();
+app.UseIpRateLimiting();
+app.MapGet("/", () => "Hello");
+app.Run();
