@@ -1,8 +1,8 @@
 using AspNetCoreRateLimit;
 using EvreVex.Galralin.AspNetCoreRateLimit;
 using EvreVex.Galralin.AspNetCoreRateLimit.DependencyInjection;
-using Ixtetor.Galralin.Modularity;
 using Microsoft.Extensions.DependencyInjection.Extensions;
+using Volo.Abp.Modularity;
 
 var builder = WebApplication.CreateBuilder(args);
 builder.Host.AddRateLimitFile();

@@ -1,9 +1,9 @@
 using AspNetCoreRateLimit;
 using EvreVex.Galralin.AspNetCoreRateLimit;
 using EvreVex.Galralin.AspNetCoreRateLimit.DependencyInjection;
-using Ixtetor.Galralin.Modularity;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
+using Volo.Abp.Modularity;
 using Xunit;
 
 namespace EvreVex.Galralin.AspNetCoreRateLimit.Core.Tests;

@@ -1,11 +1,11 @@
 using AspNetCoreRateLimit;
 using Microsoft.Extensions.DependencyInjection;
-using Ixtetor.Galralin.Modularity;
+using Volo.Abp.Modularity;
 
 namespace EvreVex.Galralin.AspNetCoreRateLimit;
 
 /// <summary> Module </summary>
-public class GalralinLimiterCoreModule : GalralinModule
+public class GalralinLimiterCoreModule : AbpModule
 {
     public override void ConfigureServices(ServiceConfigurationContext context)
     {
