@@ -1,7 +1,6 @@
 using AspNetCoreRateLimit;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
-using EvreVex.Galralin.AspNetCoreRateLimit.DependencyInjection;
 
 namespace EvreVex.Galralin.AspNetCoreRateLimit.DependencyInjection;
 
