@@ -6,7 +6,7 @@ namespace EvreVex.Galralin.AspNetCoreRateLimit;
 public static class GalralinLimiterHostBuilderExtensions
 {
     /// <summary>
-    /// Not used by the shown code; the environment file name is built separately in the
+    /// Not used in this library; the environment file name is built separately in the
     /// configuration extension.
     /// </summary>
     public const string AppOcelotJsonFormat = "ratelimit.{0}.json";
