@@ -1,14 +1,13 @@
 using AspNetCoreRateLimit;
 using EvreVex.Galralin.AspNetCoreRateLimit;
 using EvreVex.Galralin.AspNetCoreRateLimit.DependencyInjection;
-using Microsoft.Extensions.DependencyInjection.Extensions;
 using Volo.Abp.Modularity;
 
 var builder = WebApplication.CreateBuilder(args);
 builder.Host.AddRateLimitFile();
 
 // The host's part: the configuration as an instance, then the module.
-builder.Services.Replace(ServiceDescriptor.Singleton(typeof(IConfiguration), builder.Configuration));
+builder.Services.ReplaceConfiguration(builder.Configuration);
 new GalralinLimiterCoreModule().ConfigureServices(new ServiceConfigurationContext(builder.Services));
 
 builder.Services.AddDistributedMemoryCache();
